@@ -71,11 +71,31 @@ public class AnalysisWindow : Window
     protected override void Update()
     {
         base.Update();
+        ShowSelectedTower();
     }
 
     #endregion
 
     #region Tower Methods
+
+    // Fills the panel from the selected tower: name, picture, enemies eliminated and money earned.
+    // The panel is hidden while nothing is selected.
+    void ShowSelectedTower()
+    {
+        Tower selectedTower = this.desktopManager.towerDefenseManager.GetSelectedTower();
+        informationPanel.SetActive(selectedTower != null);
+        if (selectedTower == null)
+        {
+            return;
+        }
+
+        TowerStats towerStats = selectedTower.GetTowerData().GetCurrentTowerStats();
+        towerName.text = towerStats.towerName;
+        towerImage.sprite = towerStats.towerSprite;
+        towerImage.color = towerStats.towerColor;
+        eliminatedText.text = "Viruses Eliminated: " + selectedTower.enemiesDefeated;
+        moneyEarnedText.text = "Money Earned: " + string.Format("{0:n0}", selectedTower.moneyEarned);
+    }
 
     #endregion
 

@@ -133,11 +133,19 @@ public class BankWindow : Window
     }
 
     /// <summary>
-    /// Reopening the window always returns it to level select, even in the middle of a game.
+    /// Reopening the window shows the round's status while a round is in progress, and level select
+    /// otherwise.
     /// </summary>
     void OnEnable()
     {
-        SetLevelSelectWindow();
+        if (desktopManager.towerDefenseManager.IsGameInProgress())
+        {
+            SetBankWindow();
+        }
+        else
+        {
+            SetLevelSelectWindow();
+        }
     }
 
     void SetBankWindow()

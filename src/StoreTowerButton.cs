@@ -38,9 +38,8 @@ public class StoreTowerButton : MonoBehaviour, IPointerEnterHandler, IPointerExi
     // read stored tower info and pass some of it to other components
     private void Start() {
         cm = Mouse.current;
-        // ToString runs before formatting, so "{0:n0}" receives a string and adds no digit
-        // grouping. The cost is shown as plain digits.
-        buttonText.text = string.Format("{0:n0}", storedTower.towerCost.ToString());
+        // The n0 format groups the digits, e.g. 1500 becomes "1,500".
+        buttonText.text = string.Format("{0:n0}", storedTower.towerCost);
         towerImageComponent.sprite = storedTower.towerSprite;
         towerImageComponent.color = storedTower.towerColor;
     }

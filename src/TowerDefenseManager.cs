@@ -1,6 +1,7 @@
 using PathCreation;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;
@@ -328,8 +329,12 @@ public class TowerDefenseManager : MonoBehaviour
 
     public void StopTowerDefense()
     {
-        // Only the map, volume and camera are destroyed here. Enemies, towers and projectiles are
-        // left where they are.
+        // The round's objects go with it: the map, volume and camera, and every enemy, tower and
+        // projectile, pooled ones included.
+        foreach (MonoBehaviour roundObject in activeEnemies.Concat<MonoBehaviour>(inactiveEnemies).Concat(activeTowers).Concat(activeProjectiles).Concat(inactiveProjectiles))
+        {
+            Destroy(roundObject.gameObject);
+        }
         Destroy(enemyTrack.gameObject);
         Destroy(towerDefensePostProcessVolume.gameObject);
         Destroy(towerDefenseCamera.gameObject);
