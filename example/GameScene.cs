@@ -137,6 +137,12 @@ public static class GameScene
             Map("Map0", new Vector3(-9, 2), new Vector3(-4, 3.5f), new Vector3(0, -2), new Vector3(4, 2), new Vector3(8.5f, -1)),
             Map("Map1", new Vector3(-9, -4), new Vector3(-3, 4), new Vector3(3, -4), new Vector3(8.5f, 4))
         };
+        GameObject zone = new GameObject("NoBuildZone", typeof(CircleCollider2D), typeof(TowerPlacementZone));
+        zone.transform.parent = tdm.mapData[0].transform;
+        zone.transform.position = new Vector3(6, 3.5f);
+        zone.layer = LayerMask.NameToLayer("TowerPlacementZone");
+        zone.GetComponent<CircleCollider2D>().radius = 1;
+        zone.GetComponent<TowerPlacementZone>().towerPlaceMentZoneType = TowerPlacementZone.TPZType.Invalid;
         // A scene's UnityEvent fields are never null.
         foreach (FieldInfo field in typeof(TowerDefenseManager).GetFields())
         {
@@ -153,15 +159,15 @@ public static class GameScene
             Asset<SupportTowerStatsSO>("Overclock Node", t => { t.towerCost = 1500; t.towerRange = 2; t.actionDelayMod = 0.5f; t.towerRangeMod = 0.5f; t.cashAmountMod = 10; t.damageMod = 1; t.projectileAttributesMod = Attributes(DamageAttribute.Fire); t.towerAttributesMod = Attributes(); t.towerColor = new Color(0.6f, 0.2f, 1); })
         };
 
-        EnemyStatsSO worm = Enemy("Worm", 1, 1.5f, new Color(0.2f, 1, 0.2f));
-        EnemyStatsSO trojan = Enemy("Trojan", 3, 1, new Color(1, 0.2f, 0.2f), worm, worm);
-        EnemyStatsSO rootkit = Enemy("Rootkit", 4, 0.8f, new Color(0.5f, 0.5f, 0.5f));
+        EnemyStatsSO worm = Enemy("Worm", 2, 1.5f, new Color(0.2f, 1, 0.2f));
+        EnemyStatsSO trojan = Enemy("Trojan", 8, 1, new Color(1, 0.2f, 0.2f), worm, worm);
+        EnemyStatsSO rootkit = Enemy("Rootkit", 20, 0.8f, new Color(0.5f, 0.5f, 0.5f));
         rootkit.enemyAttributes = Attributes(DamageAttribute.Fire);
         tdm.waveData = new List<EnemyWaveSO>
         {
-            Wave(Group(worm, 5, 5, 0)),
-            Wave(Group(trojan, 3, 4, 1), Group(worm, 4, 2, 0)),
-            Wave(Group(rootkit, 2, 3, 1), Group(trojan, 2, 2, 0), Group(worm, 6, 3, 0))
+            Wave(Group(worm, 8, 8, 0)),
+            Wave(Group(trojan, 5, 6, 1), Group(worm, 6, 3, 0)),
+            Wave(Group(rootkit, 4, 6, 1), Group(trojan, 5, 4, 0), Group(worm, 10, 4, 0))
         };
         return tdm;
     }

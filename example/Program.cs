@@ -105,7 +105,7 @@ public static class Program
     static Transform Desktop() => UnityEngine.Object.FindObjectOfType<DesktopManager>().transform;
 
     // What the screen would show: the windows front to back with their contents, the icons, the
-    // taskbar, the world's sprites and the background video.
+    // taskbar's tasks, the world's sprites and the background video.
     static string Show()
     {
         StringBuilder s = new StringBuilder();
@@ -129,8 +129,7 @@ public static class Program
         s.AppendLine("icons: " + string.Join(", ", icons));
         List<string> tasks = new List<string>();
         foreach (TaskButton task in desktop.GetComponentsInChildren<TaskButton>()) tasks.Add(task.GetComponentInChildren<TextMeshProUGUI>().text);
-        tasks.AddRange(new[] { "Video", "Settings", "Mail" });
-        s.AppendLine("taskbar: " + string.Join(" | ", tasks));
+        s.AppendLine("tasks: " + string.Join(" | ", tasks));
         Image drag = desktop.GetComponentInChildren<TowerImageDrag>().GetComponent<Image>();
         if (drag.enabled) s.AppendLine("pointer picture: " + drag.sprite?.name + " at " + drag.transform.position);
         foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
