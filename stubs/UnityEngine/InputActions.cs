@@ -78,8 +78,6 @@ namespace UnityEngine.InputSystem.Utilities
             this.items = items;
         }
 
-        public int Count => items?.Length ?? 0;
-        public T this[int index] => items[index];
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)(items ?? new T[0])).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

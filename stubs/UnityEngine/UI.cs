@@ -76,7 +76,6 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float value;
     }
 
     // Dragging moves the content with the pointer.
