@@ -21,7 +21,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Console.Write(Run(line));
+            try
+            {
+                Console.Write(Run(line));
+            }
+            catch (FormatException)
+            {
+                Console.WriteLine(Usage);
+            }
         }
     }
 

@@ -14,11 +14,6 @@ public class AttackTower : Tower
     // Keeps the tracked enemies in step with those in range
     private void Update()
     {
-        if (towerData == null)
-        {
-            return;
-        }
-
         List<Enemy> enemiesInRange = new List<Enemy>();
         foreach (Collider2D enemyCollider in Physics2D.OverlapCircleAll(transform.position, towerData.GetCurrentTowerStats().towerRange, 1 << LayerMask.NameToLayer("Enemy")))
         {

@@ -17,7 +17,6 @@ public class SupportTower : Tower
     // Takes the alteration off every supported tower that still stands
     public override void TowerRemoved()
     {
-        towerDefenseManager.OnTowerPlaced.RemoveListener(SupportNewestTower);
         foreach (Tower tower in supportedTowers)
         {
             if (tower != null)
@@ -26,6 +25,12 @@ public class SupportTower : Tower
             }
         }
         supportedTowers.Clear();
+    }
+
+    // A tower removed with its round stops watching for new towers too
+    private void OnDestroy()
+    {
+        towerDefenseManager.OnTowerPlaced.RemoveListener(SupportNewestTower);
     }
 
     private void SupportNewestTower()

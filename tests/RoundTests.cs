@@ -202,10 +202,11 @@ public class RoundTests : Play
     public void ARoundEndsWithAllItsObjectsAndTheBankShowsTheRunningRoundWhenReopened()
     {
         StartRound();
-        Place(0, 0, 1.5f);
+        Run("key numpadMultiply");
+        Place(3, 0, 3);
         Run("click StartNextWaveButton", "wait 2", "click CloseButton", "click ByteCoinBankIcon");
         string screen = Run("show");
-        Assert.Contains("PlayerCashText: ByteCoins: 65", screen);
+        Assert.Contains("PlayerCashText: ByteCoins: 8,50", screen);
         Assert.DoesNotContain("StartButton", screen);
         Assert.Single(Object.FindObjectsOfType<Camera>());
 
@@ -214,6 +215,7 @@ public class RoundTests : Play
         Assert.Empty(Object.FindObjectsOfType<Tower>());
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
         Assert.True(Place(0, 0, 1.5f));
+        Assert.Equal(0.5f, Tower<AttackTower>().GetTowerData().GetCurrentTowerStats().actionDelay);
     }
 
     [Fact]
