@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using PathCreation;
 using TMPro;
@@ -28,7 +29,7 @@ public static class GameScene
         videoPlayer.playOnAwake = true;
 
         new GameObject("SceneSwitcherUtil", typeof(SceneSwitcherUtil));
-        TowerStatsSO[] towers = BuildManager().tempTowerPrefabs;
+        TowerStatsSO[] towers = BuildManager();
 
         GameObject desktop = Rect("Desktop", null, 0, 0, 1920, 1080, typeof(Canvas), typeof(DesktopManager));
         string[] icons = { "SoftwareSiegeIcon", "DarkTowerMarketIcon", "ByteCoinBankIcon", "TowerAnalysisIcon", "SettingsIcon" };
@@ -108,7 +109,8 @@ public static class GameScene
         Rect("TowerImageDrag", dragLayer, 0, 0, 64, 64, typeof(Image), typeof(TowerImageDrag));
     }
 
-    static TowerDefenseManager BuildManager()
+    // Builds the manager with its prefabs and data, and returns the tower types that the store sells.
+    static TowerStatsSO[] BuildManager()
     {
         prefabs = new GameObject("Prefabs").transform;
         prefabs.gameObject.SetActive(false);
@@ -151,13 +153,15 @@ public static class GameScene
 
         ProjectileStatsSO bullet = Asset<ProjectileStatsSO>("Bullet", p => { p.damage = 1; p.projectileAttributes = Attributes(DamageAttribute.Physical); p.flightSpeed = 12; p.projectileColor = new Color(1, 1, 0); });
         ProjectileStatsSO burst = Asset<ProjectileStatsSO>("FirewallBurst", p => { p.damage = 1; p.projectileAttributes = Attributes(DamageAttribute.Fire); });
-        tdm.tempTowerPrefabs = new TowerStatsSO[]
+        TowerStatsSO[] towers =
         {
             Asset<AttackTowerStatsSO>("Antivirus Turret", t => { t.towerCost = 200; t.actionDelay = 0.5f; t.towerRange = 2.5f; t.sizeFootprint = 0.4f; t.projectileType = bullet; t.towerColor = new Color(0.2f, 0.6f, 1); }),
             Asset<AttackTowerStatsSO>("Firewall", t => { t.towerCost = 350; t.actionDelay = 1.5f; t.towerRange = 1.8f; t.projectileType = burst; t.attackType = AttackTowerStatsSO.AttackType.Flash; t.towerColor = new Color(1, 0.4f, 0); }),
             Asset<CashGenerationTowerStatsSO>("Crypto Miner", t => { t.towerCost = 300; t.actionDelay = 2; t.cashAmount = 25; t.towerColor = new Color(1, 0.85f, 0); }),
             Asset<SupportTowerStatsSO>("Overclock Node", t => { t.towerCost = 1500; t.towerRange = 2; t.actionDelayMod = 0.5f; t.towerRangeMod = 0.5f; t.cashAmountMod = 10; t.damageMod = 1; t.projectileAttributesMod = Attributes(DamageAttribute.Fire); t.towerAttributesMod = Attributes(); t.towerColor = new Color(0.6f, 0.2f, 1); })
         };
+        // The debug keys Ctrl + numpad 1-9 and Alt + numpad 1-5 pick entries 0 to 13: the four types repeat.
+        tdm.tempTowerPrefabs = Enumerable.Range(0, 14).Select(i => towers[i % towers.Length]).ToArray();
 
         EnemyStatsSO worm = Enemy("Worm", 2, 1.5f, new Color(0.2f, 1, 0.2f));
         EnemyStatsSO trojan = Enemy("Trojan", 8, 1, new Color(1, 0.2f, 0.2f), worm, worm);
@@ -169,7 +173,7 @@ public static class GameScene
             Wave(Group(trojan, 5, 6, 1), Group(worm, 6, 3, 0)),
             Wave(Group(rootkit, 4, 6, 1), Group(trojan, 5, 4, 0), Group(worm, 10, 4, 0))
         };
-        return tdm;
+        return towers;
     }
 
     static GameObject Rect(string name, GameObject parent, float x, float y, float width, float height, params Type[] components)

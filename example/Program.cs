@@ -15,7 +15,6 @@ public static class Program
 
     public static void Main()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         Start();
         Console.WriteLine(Usage);
         string line;
@@ -34,6 +33,7 @@ public static class Program
 
     public static void Start()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         EngineHost.RegisterScene(GameScene.Name, GameScene.Build);
         EngineHost.LoadScene(GameScene.Name);
         EngineHost.RunFrame();

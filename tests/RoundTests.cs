@@ -227,7 +227,8 @@ public class RoundTests : Play
         Run("key numpadMultiply", "key numpadDivide");
         Assert.Equal((10000, 10000), (Manager.playerCash, Manager.playerHealth));
 
-        Run(MouseAt(6, 3.5f), "key o", MouseAt(0, 1.5f), "key leftCtrl numpad1", "key digit8", "key digit9", "key digit5", "key digit6");
+        Run("key leftAlt numpad5", MouseAt(6, 3.5f), "key o", MouseAt(0, 1.5f), "key leftCtrl numpad1", "key digit8", "key digit9", "key digit5", "key digit6");
+        Assert.Contains("SPTT: Firewall", log.ToString());
         Assert.Contains("GTPZTACMP: Invalid", log.ToString());
         Assert.Contains("SPTT: Antivirus Turret", log.ToString());
         Assert.Contains("TEACMP: True", log.ToString());
