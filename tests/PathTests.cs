@@ -106,12 +106,14 @@ public class PathTests : Play
         spawner.followerPrefab = followerPrefab;
         spawner.spawnPoints = new[] { new GameObject("A").transform, new GameObject("B").transform };
         spawner.spawnPoints[1].position = new Vector3(4, 4);
-        Run("wait 0.01");
+        Run("wait 0.1");
 
         PathCreator[] spawned = spawner.spawnPoints.Select(p => p.GetChild(0).GetComponent<PathCreator>()).ToArray();
         Assert.Equal(new Vector3(4, 4), spawned[1].transform.position);
         PathFollower[] followers = Object.FindObjectsOfType<PathFollower>();
         Assert.Equal(spawned, followers.Select(f => f.pathCreator));
+        Assert.Equal(4, followers[1].transform.position.y, 3);
+        Assert.InRange(followers[1].transform.position.x, 4, 5);
     }
 
     [Fact]

@@ -9,6 +9,8 @@ namespace PathCreation
 
         private BezierPath _bezierPath;
         private VertexPath _path;
+        private Vector3 pathPosition;
+        private Quaternion pathRotation;
 
         public BezierPath bezierPath
         {
@@ -16,7 +18,7 @@ namespace PathCreation
             set
             {
                 _bezierPath = value;
-                _path = value != null ? new VertexPath(value) : null;
+                _path = null;
                 if (pathUpdated != null)
                 {
                     pathUpdated();
@@ -24,10 +26,20 @@ namespace PathCreation
             }
         }
 
-        // Null until a bezierPath is set.
+        // Null until a bezierPath is set. The bezierPath's points are taken relative to this creator's
+        // position and rotation as they are when the path is read.
         public VertexPath path
         {
-            get { return _path; }
+            get
+            {
+                if (_bezierPath != null && (_path == null || !pathPosition.Equals(transform.position) || !pathRotation.Equals(transform.rotation)))
+                {
+                    pathPosition = transform.position;
+                    pathRotation = transform.rotation;
+                    _path = new VertexPath(_bezierPath, pathPosition, pathRotation);
+                }
+                return _path;
+            }
         }
     }
 }

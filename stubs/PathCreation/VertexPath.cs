@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace PathCreation
 {
-    // The curve of a BezierPath sampled into a polyline, measured by distance along it.
+    // The curve of a BezierPath sampled into a world-space polyline, measured by distance along it.
     public class VertexPath
     {
         const int samplesPerSegment = 32;
@@ -16,11 +16,12 @@ namespace PathCreation
 
         public float length;
 
-        internal VertexPath(BezierPath bezierPath)
+        internal VertexPath(BezierPath bezierPath, Vector3 position, Quaternion rotation)
         {
             List<Vector3> kept = new List<Vector3>();
-            foreach (Vector3 p in bezierPath.Sample(samplesPerSegment))
+            foreach (Vector3 local in bezierPath.Sample(samplesPerSegment))
             {
+                Vector3 p = position + rotation * local;
                 // Zero-length steps are dropped so every edge has a direction.
                 if (kept.Count == 0 || (p - kept[kept.Count - 1]).sqrMagnitude > 1e-12f)
                 {
@@ -38,7 +39,7 @@ namespace PathCreation
                 distances[i] = distances[i - 1] + Vector3.Distance(points[i - 1], points[i]);
             }
             length = distances[points.Length - 1];
-            up = bezierPath.space == PathSpace.xy ? -Vector3.forward : Vector3.up;
+            up = rotation * (bezierPath.space == PathSpace.xy ? -Vector3.forward : Vector3.up);
         }
 
         public Vector3 GetPointAtDistance(float dst, EndOfPathInstruction endOfPathInstruction = EndOfPathInstruction.Loop)
