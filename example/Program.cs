@@ -71,7 +71,7 @@ public static class Program
                 for (int i = 1; i < words.Length; i++) Keyboard.current[words[i]].Press();
                 EngineHost.RunFrame();
                 for (int i = 1; i < words.Length; i++) Keyboard.current[words[i]].Release();
-                return "";
+                break;
             case "wait" when words.Length == 2:
                 for (int i = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60); i > 1; i--) EngineHost.RunFrame();
                 break;

@@ -244,9 +244,11 @@ public class RoundTests : Play
     public void MReloadsTheScene()
     {
         TowerDefenseManager before = Manager;
-        Run("click ByteCoinBankIcon", "key m", "wait 0.1");
+        Run("click ByteCoinBankIcon", "key m");
         Assert.True(before == null);
         Assert.NotNull(Manager);
-        Assert.StartsWith("icons", Run("show"));
+        string shown = Run("show");
+        Assert.StartsWith("icons", shown);
+        Assert.DoesNotContain("pointer picture", shown);
     }
 }
