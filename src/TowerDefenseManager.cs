@@ -837,11 +837,11 @@ public class TowerDefenseManager : MonoBehaviour
         }
 
         // A spot is valid only if it is farther from the path than footprint plus track width, the
-        // footprint offset stays within the camera extents, no tower lies within the footprint
+        // footprint stays within the view around the manager, no tower lies within the footprint
         // radius, and every zone underneath matches the tower's zone type.
         return !(Vector3.Distance(towerDefenseMousePosition, enemyTrack.enemyPath.path.GetClosestPointOnPath(towerDefenseMousePosition.WithZ(0))) <= (placementTowerType.sizeFootprint + enemyTrack.trackWidth) ||
-            !(towerDefenseMousePosition.x + placementTowerType.sizeFootprint <= cameraExtents.x && towerDefenseMousePosition.x + placementTowerType.sizeFootprint >= -cameraExtents.x) ||
-            !(towerDefenseMousePosition.y + placementTowerType.sizeFootprint <= cameraExtents.y && towerDefenseMousePosition.y + placementTowerType.sizeFootprint >= -cameraExtents.y) ||
+            !(towerDefenseMousePosition.x + placementTowerType.sizeFootprint <= transform.position.x + cameraExtents.x && towerDefenseMousePosition.x - placementTowerType.sizeFootprint >= transform.position.x - cameraExtents.x) ||
+            !(towerDefenseMousePosition.y + placementTowerType.sizeFootprint <= transform.position.y + cameraExtents.y && towerDefenseMousePosition.y - placementTowerType.sizeFootprint >= transform.position.y - cameraExtents.y) ||
             TowerExistsAroundCurrentMousePosition(placementTowerType.sizeFootprint) ||
             !GetTowerPlacementZoneTypesAroundCurrentMousePositionMatchesType(placementTowerType.placementZoneType, placementTowerType.sizeFootprint));
     }
@@ -864,11 +864,9 @@ public class TowerDefenseManager : MonoBehaviour
             return false;
         }
 
-        if (IsValidTowerPlacementLocation())
+        // The selection is kept when the spot is invalid or SpawnTower refuses for lack of cash.
+        if (IsValidTowerPlacementLocation() && SpawnTower(placementTowerType, towerDefenseMousePosition))
         {
-            SpawnTower(placementTowerType, towerDefenseMousePosition);
-            // The selection is cleared even if SpawnTower refuses for lack of cash, so the tower
-            // type must be chosen again.
             placementTowerType = null;
             return true;
         }

@@ -187,15 +187,23 @@ public class RoundTests : Play
     [Fact]
     public void TowersAreNotPlacedOnTheTrackOutOfViewOnAnotherTowerInTheWrongZoneOrWithoutCash()
     {
+        Manager.transform.position = new Vector3(100, 50);
         StartRound();
         Assert.False(Place(0, -2, -1));
         Assert.False(Place(0, 8.7f, 4));
+        Assert.False(Place(0, -8.7f, -3));
+        Assert.False(Place(0, -4, -4.8f));
         Assert.False(Place(0, 6, 3.5f));
         Assert.True(Place(0, 0, 1.5f));
         Assert.False(Place(0, 0.3f, 1.5f));
         Assert.False(Place(3, -6, -3));
         Assert.Equal(650, Manager.playerCash);
         Assert.Single(Object.FindObjectsOfType<Tower>());
+
+        Run("key leftCtrl numpad4");
+        Assert.False(Manager.PlaceTower());
+        Run("key numpadMultiply", "key digit8");
+        Assert.Equal(10000 - 1500, Manager.playerCash);
     }
 
     [Fact]
