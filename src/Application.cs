@@ -52,9 +52,9 @@ public class Application : MonoBehaviour
         else
         {
             Debug.Log("Window is null somehow " + gameObject.name, gameObject);
+            return;
         }
 
-        // This runs even when window is null, and then it throws on window.GetComponent.
         this.desktopManager.taskBar.GetComponent<TaskBar>().AddTask(this.applicationName, this.window.GetComponent<Window>());
     }
 }

@@ -12,6 +12,11 @@ public class BWEffect : MonoBehaviour
 		material = new Material( Shader.Find("Hidden/BWDiffuse") );
 	}
 
+	void OnDestroy ()
+	{
+		DestroyImmediate(material);
+	}
+
 	// Called by camera to apply image effect
 	void OnRenderImage (RenderTexture source, RenderTexture destination)
 	{

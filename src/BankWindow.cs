@@ -244,8 +244,9 @@ public class BankWindow : Window
         SetCashDisplay();
         SetHealthDisplay();
 
-        // These listeners are added on every StartGame call with no removal, so repeated games
-        // stack duplicate handlers.
+        // Removed first so that repeated games do not stack duplicate handlers.
+        desktopManager.towerDefenseManager.OnPlayerCashChanged.RemoveListener(SetCashDisplay);
+        desktopManager.towerDefenseManager.OnPlayerHealthChanged.RemoveListener(SetHealthDisplay);
         desktopManager.towerDefenseManager.OnPlayerCashChanged.AddListener(SetCashDisplay);
         desktopManager.towerDefenseManager.OnPlayerHealthChanged.AddListener(SetHealthDisplay);
 

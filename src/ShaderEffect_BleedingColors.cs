@@ -14,6 +14,10 @@ public class ShaderEffect_BleedingColors : MonoBehaviour
 		material = new Material( Shader.Find("Hidden/BleedingColors") );
 	}
 
+	void OnDestroy ()
+	{
+		DestroyImmediate(material);
+	}
 
 	// Postprocess the image
 	void OnRenderImage (RenderTexture source, RenderTexture destination)

@@ -3,6 +3,7 @@ using UnityEngine;
 public class ShaderToTexture : MonoBehaviour
 {
     public ComputeShader shader;
+    public RenderTexture tex;
 
     // Start is called before the first frame update
     void Start()
@@ -13,7 +14,7 @@ public class ShaderToTexture : MonoBehaviour
     private void RunShader()
     {
         int kernelHandle = shader.FindKernel("CSMain");
-        RenderTexture tex = new RenderTexture(256, 256, 24);
+        tex = new RenderTexture(256, 256, 24);
         tex.enableRandomWrite = true;
         tex.Create();
 
@@ -21,6 +22,11 @@ public class ShaderToTexture : MonoBehaviour
         // With 8x8 threads per group, 256 / 8 = 32 groups per axis cover the whole 256x256
         // texture.
         shader.Dispatch(kernelHandle, 256 / 8, 256 / 8, 1);
+    }
+
+    void OnDestroy()
+    {
+        tex.Release();
     }
 
     // Update is called once per frame

@@ -18,6 +18,14 @@ namespace PathCreation.Examples
             }
         }
 
+        protected virtual void OnDestroy()
+        {
+            if (pathCreator != null)
+            {
+                pathCreator.pathUpdated -= OnPathChanged;
+            }
+        }
+
         protected virtual void Update()
         {
             if (pathCreator != null)
