@@ -55,7 +55,7 @@ public class TaskBar : MonoBehaviour {
             tr.gameObject.GetComponent<TaskButton>().window = window;
 
             // unhide after setting custom window for persistent tasks
-            tr.gameObject.GetComponent<Button>().onClick.AddListener(window.GetComponent<Window>().UnHide);
+            tr.gameObject.GetComponent<Button>().onClick.AddListener(window.UnHide);
 
             // The label child is renamed to the task name, so a later Find("TaskName") on this
             // clone would fail.
