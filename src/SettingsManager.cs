@@ -41,14 +41,14 @@ public class SettingsManager : MonoBehaviour
 
         // clear any previous options and insert the available quality levels
         graphicsQualityDropdown.ClearOptions();
-        List<TMP_Dropdown.OptionData> temp = new List<TMP_Dropdown.OptionData>();
+        List<TMP_Dropdown.OptionData> qualityOptions = new List<TMP_Dropdown.OptionData>();
 
         // The option order follows QualitySettings.names, so option index i matches quality level
         // i.
         for (int i = 0; i < UnityEngine.QualitySettings.names.Length; i++) {
-            temp.Add(new TMP_Dropdown.OptionData(UnityEngine.QualitySettings.names[i]));
+            qualityOptions.Add(new TMP_Dropdown.OptionData(UnityEngine.QualitySettings.names[i]));
         }
-        graphicsQualityDropdown.options = temp;
+        graphicsQualityDropdown.options = qualityOptions;
 
     }
 }

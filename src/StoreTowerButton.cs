@@ -22,11 +22,11 @@ public class StoreTowerButton : MonoBehaviour, IPointerEnterHandler, IPointerExi
     Mouse cm;
 
     private void Awake() {
-        Image[] iMG = GetComponentsInChildren<Image>();
+        Image[] images = GetComponentsInChildren<Image>();
 
-        for (int i = 0; i < iMG.Length; i++) {
-            if (iMG[i].gameObject.name.Equals("TowerImage")) {
-                towerImageComponent = iMG[i];
+        for (int i = 0; i < images.Length; i++) {
+            if (images[i].gameObject.name.Equals("TowerImage")) {
+                towerImageComponent = images[i];
             }
         }
 

@@ -18,8 +18,8 @@ public class StoreWindow : Window
         for (int i = 0; i < allButtons.Length; i++) {
             // The element is copied into a local so each lambda keeps its own button instead of
             // sharing the loop variable.
-            StoreTowerButton temp = allButtons[i];
-            allButtons[i].GetComponent<Button>().onClick.AddListener(() => { Debug.Log("THING", temp.gameObject); SetTempText(temp.storedTower.towerName); });
+            StoreTowerButton button = allButtons[i];
+            allButtons[i].GetComponent<Button>().onClick.AddListener(() => { Debug.Log("THING", button.gameObject); SetTempText(button.storedTower.towerName); });
         }
     }
     protected override void Awake() {

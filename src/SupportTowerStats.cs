@@ -111,7 +111,7 @@ public class SupportTowerStats : TowerStats
     /// Same as above: the modifiers are left at their defaults (actionDelayMod 1, others 0 or
     /// null).
     /// </summary>
-    public SupportTowerStats(string n, Sprite spt, Color col, float s, bool r, float spd, float tr, int cos, TowerPlacementZone.TPZType zt) : base(n, spt, col, s, r, spd, tr, cos, zt)
+    public SupportTowerStats(string n, Sprite spt, Color col, float s, bool r, float ad, float tr, int cos, TowerPlacementZone.TPZType zt) : base(n, spt, col, s, r, ad, tr, cos, zt)
     {
     }
 
@@ -167,7 +167,7 @@ public class SupportTowerStats : TowerStats
                              Color col,
                              float s,
                              bool r,
-                             float spd,
+                             float ad,
                              float tr,
                              int cos,
                              TowerPlacementZone.TPZType zt,
@@ -186,7 +186,7 @@ public class SupportTowerStats : TowerStats
                              float mesrm,
                              float aoedrm,
                              float pmpsam)
-        : base(n, spt, col, s, r, spd, tr, cos, zt)
+        : base(n, spt, col, s, r, ad, tr, cos, zt)
     {
         // The order of these parameters must match the call sites exactly, since most neighbours
         // share a type (float or int) and a swap would still compile.

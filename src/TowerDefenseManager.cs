@@ -760,18 +760,18 @@ public class TowerDefenseManager : MonoBehaviour
             towerPrefabUsed = towerPrefabs[2];
         }
 
-        Tower temp = Instantiate(towerPrefabUsed, position, Quaternion.identity).GetComponent<Tower>();
-        activeTowers.Add(temp);
-        temp.towerDefenseManager = this;
-        temp.Initialize(towerType);
+        Tower newTower = Instantiate(towerPrefabUsed, position, Quaternion.identity).GetComponent<Tower>();
+        activeTowers.Add(newTower);
+        newTower.towerDefenseManager = this;
+        newTower.Initialize(towerType);
         // Towers placed mid-wave start working immediately, because BeginAllTowerFunctions has
         // already run for this wave.
         if (IsWaveInProgress())
         {
-            temp.BeginTowerFunctions();
+            newTower.BeginTowerFunctions();
         }
         OnTowerPlaced.Invoke();
-        temp.TowerPlaced();
+        newTower.TowerPlaced();
         return true;
     }
 

@@ -81,16 +81,15 @@ public class TowerStats
     }
 
     // Direct Constructor
-    public TowerStats(string n, Sprite spt, Color col, float s, bool r, float spd, float tr, int cos, TowerPlacementZone.TPZType zt)
+    public TowerStats(string n, Sprite spt, Color col, float s, bool r, float ad, float tr, int cos, TowerPlacementZone.TPZType zt)
     {
         this.towerName = n;
         this.towerSprite = spt;
         this.towerColor = col;
         this.sizeFootprint = s;
         this.towerTargetRotation = r;
-        // The parameter named spd feeds actionDelay, a delay between actions, so a larger value
-        // means slower actions.
-        this.actionDelay = spd;
+        // actionDelay is a delay between actions, so a larger value means slower actions.
+        this.actionDelay = ad;
         this.towerRange = tr;
         this.towerCost = cos;
         this.placementZoneType = zt;
